@@ -8,7 +8,7 @@ namespace FSXIODesktop
     {
         private ListBox listUsers = new ListBox { Dock = DockStyle.Fill };
         private Button buttonSetShell = new Button { Text = "Set as shell", Dock = DockStyle.Bottom };
-        private Label labelStatus = new Label { Dock = DockStyle.Bottom };
+        private Label labelStatus = new Label { Dock = DockStyle.Bottom, Height = 40 };
 
         public FormSetup()
         {

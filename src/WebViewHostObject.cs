@@ -1,3 +1,4 @@
+using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
@@ -17,7 +18,7 @@ namespace FSXIODesktop
     public class WebViewHostObject
     {
         [DllImport("user32.dll", EntryPoint = "mouse_event", CallingConvention = CallingConvention.StdCall, CharSet = CharSet.Auto)]
-        public static extern void mouse_event(long dwFlags, long dx, long dy, long cButtons, long dwExtraInfo);
+        public static extern void mouse_event(uint dwFlags, int dx, int dy, uint cButtons, UIntPtr dwExtraInfo);
 
         private WebView2 webView;
         private FormMain form;
@@ -49,12 +50,12 @@ namespace FSXIODesktop
             Point originalMousePos = Cursor.Position;
             // Moves to the centre of the form's screen, e.g. 1920x1080 gives (960, 540).
             Cursor.Position = new Point(
-                            Screen.FromControl(form).Bounds.Width / 2,
-                            Screen.FromControl(form).Bounds.Height / 2);
+                            Screen.FromControl(form).Bounds.X + Screen.FromControl(form).Bounds.Width / 2,
+                            Screen.FromControl(form).Bounds.Y + Screen.FromControl(form).Bounds.Height / 2);
             // Sends a left press then a release at the cursor's current position, forming a single
             // click.
-            mouse_event(MOUSEEVENTF_LEFTDOWN, Cursor.Position.X, Cursor.Position.Y, 0, 0);
-            mouse_event(MOUSEEVENTF_LEFTUP, Cursor.Position.X, Cursor.Position.Y, 0, 0);
+            mouse_event(MOUSEEVENTF_LEFTDOWN, Cursor.Position.X, Cursor.Position.Y, 0, default);
+            mouse_event(MOUSEEVENTF_LEFTUP, Cursor.Position.X, Cursor.Position.Y, 0, default);
             Cursor.Position = originalMousePos;
         }
     }

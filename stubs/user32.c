@@ -3,7 +3,7 @@
 #include <X11/Xlib.h>
 #include <X11/extensions/XTest.h>
 
-void mouse_event(long flags, long dx, long dy, long buttons, long extra)
+void mouse_event(int flags, int dx, int dy, int buttons, long extra)
 {
     Display *display = XOpenDisplay(NULL);
     if (flags & 0x0002)
